@@ -26,7 +26,7 @@ namespace DraneRex
             {
                 try
                 {
-                    System.IO.FileInfo fi = new System.IO.FileInfo(path);
+                    FileInfo fi = new FileInfo(path);
                     // Size is checked before appending, so the file can pass 1 MB by one line.
                     // After that, new entries are dropped.
                     if (!fi.Exists || fi.Length <= 1024 * 1024) // cap at ~1 MB
